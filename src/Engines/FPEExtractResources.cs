@@ -166,6 +166,7 @@ namespace Shell.NET.Core.Engines
 					{
 						try
 						{
+							FileLib.CheckFileDir(dn);
 							if (ii != null)
 								ii.Save(dn);
 							else if (im != null)

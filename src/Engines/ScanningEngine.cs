@@ -76,11 +76,9 @@ namespace Shell.NET.Core.Engines
         public bool ScanStopped
         {
             get { return m_stopped; }
-            // Any assignment, even false, sets the local flag to true; only the scanner receives
-            // the assigned value.
             set 
             { 
-                m_stopped = true;
+                m_stopped = value;
                 // Propagates the stop to the scanner so its enumeration of FileNames can stop too.
                 if (m_scanner != null)
                     m_scanner.ScanStopped = value;
