@@ -125,15 +125,8 @@ namespace LR.IO
         public static void CheckFileDir(string fname)
         {
             string dir = Path.GetDirectoryName(fname);
-            try
-            {
-                if (!string.IsNullOrEmpty(dir))
-                    Directory.CreateDirectory(dir);
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                throw new FileException("Cannot create the folder of " + fname + ": " + e.Message, e);
-            }
+            if (!string.IsNullOrEmpty(dir))
+                Attempt("create the folder of", fname, () => Directory.CreateDirectory(dir));
         }
 
         public static void EnsureReadWrite(string fname)
@@ -148,37 +141,31 @@ namespace LR.IO
 
         public static StreamReader OpenTextFileForRead(string fname, Encoding encoding)
         {
-            try
-            {
-                return new StreamReader(fname, encoding, true);
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                throw new FileException("Cannot read " + fname + ": " + e.Message, e);
-            }
+            return Attempt("read", fname, () => new StreamReader(fname, encoding, true));
         }
 
         public static FileStream OpenBinaryFileForRead(string fname)
         {
-            try
-            {
-                return new FileStream(fname, FileMode.Open, FileAccess.Read, FileShare.Read);
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                throw new FileException("Cannot read " + fname + ": " + e.Message, e);
-            }
+            return Attempt("read", fname, () => new FileStream(fname, FileMode.Open, FileAccess.Read, FileShare.Read));
         }
 
         public static StreamWriter CreateTextFile(string fname, Encoding encoding)
         {
+            return Attempt("create", fname, () => new StreamWriter(fname, false, encoding));
+        }
+
+        /// <summary>
+        /// Gives what open gives; a failure is thrown as a FileException naming the file.
+        /// </summary>
+        private static T Attempt<T>(string what, string fname, Func<T> open)
+        {
             try
             {
-                return new StreamWriter(fname, false, encoding);
+                return open();
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
-                throw new FileException("Cannot create " + fname + ": " + e.Message, e);
+                throw new FileException("Cannot " + what + " " + fname + ": " + e.Message, e);
             }
         }
 
