@@ -31,14 +31,15 @@ namespace Shell.NET.Example
 
         protected override void Scan()
         {
-            m_listResults.Items.Clear();
+            OnWindowThread(m_listResults.Items.Clear);
             ((GrepEngine)m_engine).DoGrep();
             BeginInvoke(new MethodInvoker(ShowStats));
         }
 
         private void OnLineMatch(string fname, int lineno, string line)
         {
-            m_listResults.Items.Add(new ListViewItem(new string[] { fname, lineno.ToString(CultureInfo.InvariantCulture), line }));
+            ListViewItem item = new ListViewItem(new string[] { fname, lineno.ToString(CultureInfo.InvariantCulture), line });
+            OnWindowThread(delegate { m_listResults.Items.Add(item); });
         }
 
         private void ShowStats()

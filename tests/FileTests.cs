@@ -84,11 +84,12 @@ namespace Shell.NET.Core.Tests
         }
 
         [Fact]
-        public void MoveKeepsTree()
+        public void MoveKeepsTreeAndOverwrites()
         {
             using (TempDir dir = new TempDir())
             {
                 dir.Write("src/sub/a.txt", "A");
+                dir.Write("dest/sub/a.txt", "old");
                 FPEMove move = Engine<FPEMove>(dir, "dest");
                 move.DoFileProcessing();
                 Assert.Equal("A", File.ReadAllText(dir["dest/sub/a.txt"]));

@@ -13,7 +13,8 @@ namespace Shell.NET.Core.Tests
     public class FormTests
     {
         /// <summary>
-        /// A grep window, derived as a tool program derives it; Gate holds the scan at a file.
+        /// A grep window, derived as a tool program derives it, that lets no thread but its own
+        /// touch its controls; Gate holds the scan at a file.
         /// </summary>
         private class GrepForm : ScannerAppBaseForm
         {
@@ -23,11 +24,12 @@ namespace Shell.NET.Core.Tests
 
             public GrepForm(string dir, params string[] includes)
             {
+                Control.CheckForIllegalCrossThreadCalls = true;
                 GrepEngine grep = new GrepEngine();
                 grep.Pattern = "foo";
                 grep.BaseDirectory = dir;
                 grep.Includes.AddRange(includes);
-                grep.OnLineMatch += (f, n, l) => m_listResults.Items.Add(l);
+                grep.OnLineMatch += (f, n, l) => OnWindowThread(() => m_listResults.Items.Add(l));
                 m_engine = grep;
                 SetupEngine();
                 Show();
@@ -80,12 +82,15 @@ namespace Shell.NET.Core.Tests
         private static void WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 500 && !done(); i++)
+            {
+                Application.DoEvents();
                 Thread.Sleep(10);
+            }
             Assert.True(done());
         }
 
         [Fact]
-        public void SearchListsMatchesThenClearsCurrentFile()
+        public void SearchListsMatchesOnceThenClearsCurrentFile()
         {
             using (TempDir dir = new TempDir())
             {
@@ -93,6 +98,7 @@ namespace Shell.NET.Core.Tests
                 dir.Write("b.txt", "foo\n");
                 using (GrepForm form = new GrepForm(dir.Root, "*.txt"))
                 {
+                    form.Click(false);
                     form.Click(false);
                     WaitFor(() => form.Scans == 1 && form.Done);
                     Assert.Equal(3, form.Results);

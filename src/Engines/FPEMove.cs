@@ -1,5 +1,6 @@
 #region Using directives
 
+using System;
 using System.IO;
 using LR;
 using LR.IO;
@@ -18,7 +19,14 @@ namespace Shell.NET.Core.Engines
 
 		protected override void CopyFile(string src, string dst)
 		{
-			try  {  File.Move(src, dst);  }
+			try
+			{
+				// File.Move never overwrites, so a target that CanWrite let through goes first; a
+				// file moved onto itself is kept.
+				if (File.Exists(dst) && String.Compare(Path.GetFullPath(src), Path.GetFullPath(dst), true) != 0)
+					File.Delete(dst);
+				File.Move(src, dst);
+			}
 			catch(IOException e)
 			{   
 				throw new MoveFileException(src, dst, e);

@@ -101,8 +101,8 @@ namespace Shell.NET.Core.Engines
                     StreamReader reader = FileLib.OpenTextFileForRead(fname, OptEncoding);
                     // With OptFileMode, OptErrCode or OptFirstOnly, each file adds at most 1, so
                     // the total counts files rather than lines.
-                    count += DoGrep(reader, fname);
-                    reader.Close();
+                    try     {  count += DoGrep(reader, fname);  }
+                    finally {  reader.Close();  }
                 }
                 catch (LR.IO.FileException e)
                 {

@@ -175,24 +175,32 @@ namespace Shell.NET.Core.Engines
                 return false;
 
             StreamReader reader1 = FileLib.OpenTextFileForRead(file1);
-            StreamReader reader2 = FileLib.OpenTextFileForRead(file2);
+            StreamReader reader2 = null;
             bool same = true;
-            while (same)
+            try
             {
-                string lr1 = reader1.ReadLine();
-                string lr2 = reader2.ReadLine();
-                // One file ending before the other is passed to SameLine with a null line;
-                // SameLine decides the outcome.
-                if (lr1 == null && lr2 == null)
-                    break;
-                if (!TextLineComparer.SameLine(lr1, lr2))
+                reader2 = FileLib.OpenTextFileForRead(file2);
+                while (same)
                 {
-                    same = false;
-                    break;
+                    string lr1 = reader1.ReadLine();
+                    string lr2 = reader2.ReadLine();
+                    // One file ending before the other is passed to SameLine with a null line;
+                    // SameLine decides the outcome.
+                    if (lr1 == null && lr2 == null)
+                        break;
+                    if (!TextLineComparer.SameLine(lr1, lr2))
+                    {
+                        same = false;
+                        break;
+                    }
                 }
             }
-            reader1.Close();
-            reader2.Close();
+            finally
+            {
+                reader1.Close();
+                if (reader2 != null)
+                    reader2.Close();
+            }
             return same;
         }
 
@@ -208,13 +216,14 @@ namespace Shell.NET.Core.Engines
                 return false;
 
             FileStream reader1 = FileLib.OpenBinaryFileForRead(file1);
-            FileStream reader2 = FileLib.OpenBinaryFileForRead(file2);
+            FileStream reader2 = null;
             // Compared in chunks of 10240 bytes.
             byte[] buffer1  = new byte[10*1024];
             byte[] buffer2  = new byte[10*1024];
             bool same = true;
             try
             {
+                reader2 = FileLib.OpenBinaryFileForRead(file2);
                 while (same)
                 {
                     int n1 = reader1.Read(buffer1, 0, buffer1.Length);
@@ -243,8 +252,12 @@ namespace Shell.NET.Core.Engines
             catch (EndOfStreamException)
             {
             }
-            reader1.Close();
-            reader2.Close();
+            finally
+            {
+                reader1.Close();
+                if (reader2 != null)
+                    reader2.Close();
+            }
             return same;
         }
 

@@ -134,19 +134,25 @@ namespace Shell.NET.Core.Engines
 			TextReader reader = FileLib.OpenTextFileForRead(
 						fname, OptEncoding);
 			TextWriter writer = stdout;
-			if (stdout == null)
-				writer = FileLib.CreateTextFile(
-							tempname, OptEncoding);
-			TextReplace(reader, writer);
-			reader.Close();
-
-			// Only the temporary file is closed here; a caller-supplied stdout is left open for
-			// the caller.
-			if (stdout == null)
+			try
 			{
-				writer.Close();
-				FileLib.SafeMoveFiles(tempname, fname, OptBackup);
+				if (stdout == null)
+					writer = FileLib.CreateTextFile(
+								tempname, OptEncoding);
+				TextReplace(reader, writer);
 			}
+			finally
+			{
+				reader.Close();
+
+				// Only the temporary file is closed here, also after a failed read or write; a
+				// caller-supplied stdout is left open for the caller.
+				if (writer != stdout)
+					writer.Close();
+			}
+
+			if (stdout == null)
+				FileLib.SafeMoveFiles(tempname, fname, OptBackup);
 
 			// Cleanup is best effort; a leftover temp file must not fail the scan.
 			try  {  File.Delete(tempname);  }

@@ -118,17 +118,22 @@ namespace Shell.NET.Core.Engines
 
             TextReader reader   = FileLib.OpenTextFileForRead(fname, OptEncoding);
             TextWriter writer   = stdout;
-            if (stdout == null)
-                writer = FileLib.CreateTextFile(tmpname, OptEncoding);
-
-            DoTextTabs(reader, writer);
-
-            reader.Close();
-            if (stdout == null)
+            try
             {
-                writer.Close();
-                FileLib.SafeMoveFiles(tmpname, fname, OptBackup);
+                if (stdout == null)
+                    writer = FileLib.CreateTextFile(tmpname, OptEncoding);
+
+                DoTextTabs(reader, writer);
             }
+            finally
+            {
+                // Both files are released also after a failed read or write.
+                reader.Close();
+                if (writer != stdout)
+                    writer.Close();
+            }
+            if (stdout == null)
+                FileLib.SafeMoveFiles(tmpname, fname, OptBackup);
             // Errors are ignored because after a successful move the temp file may not exist.
             try
             {

@@ -116,20 +116,24 @@ namespace Shell.NET.Core.Engines
 
             TextReader reader   = FileLib.OpenTextFileForRead(fname, OptEncoding);
             TextWriter writer   = stdout;
-            if (stdout == null)
-                writer = FileLib.CreateTextFile(tmpname, OptEncoding);
-
-            DoTextTrim(reader, writer);
-
-            // The reader is closed before the move, since the source file is the target of
-            // SafeMoveFiles.
-            reader.Close();
-
-            if (stdout == null)
+            try
             {
-                writer.Close();
-                FileLib.SafeMoveFiles(tmpname, fname, OptBackup);
+                if (stdout == null)
+                    writer = FileLib.CreateTextFile(tmpname, OptEncoding);
+
+                DoTextTrim(reader, writer);
             }
+            finally
+            {
+                // The reader is closed before the move, since the source file is the target of
+                // SafeMoveFiles; both files are released also after a failed read or write.
+                reader.Close();
+                if (writer != stdout)
+                    writer.Close();
+            }
+
+            if (stdout == null)
+                FileLib.SafeMoveFiles(tmpname, fname, OptBackup);
             // Deletes any leftover temp file; errors are ignored because after a successful move
             // it may not exist.
             try

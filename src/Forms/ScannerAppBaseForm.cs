@@ -91,7 +91,8 @@ namespace Shell.NET.Core.Forms
 
 		protected virtual void OnProcessingFile(string fname)
 		{
-			m_lblCurrentFile.Text = fname;
+			// The engine reports from the scan thread; the label is set on the window's thread.
+			OnWindowThread(delegate { m_lblCurrentFile.Text = fname; });
 		}
 
 		/// <summary>
@@ -107,6 +108,18 @@ namespace Shell.NET.Core.Forms
 			}
 		}
 
+		/// <summary>
+		/// Runs a change of the controls on the window's thread, which created them; once the
+		/// window is closed nothing shows them, and the change runs where it is.
+		/// </summary>
+		protected void OnWindowThread(MethodInvoker change)
+		{
+			if (IsHandleCreated)
+				Invoke(change);
+			else
+				change();
+		}
+
 		/////////////////////////////////////////////////////////////////////////////
 		// Events
 
@@ -116,6 +129,7 @@ namespace Shell.NET.Core.Forms
             // once.
             if (Scanning)
 				return;
+			Scanning = true;
 
 			// The scan runs on its own thread so the window keeps painting and the stop button
 			// stays clickable.
@@ -136,20 +150,22 @@ namespace Shell.NET.Core.Forms
 			// A new thread does not inherit the localizer culture, so it is set again here before
 			// any text is produced.
 			LR.Shared.Localizer.SetCulture(LR.Shared.Localizer.Culture.Name);
-			Scanning    = true;
 			ScanStopped = false;
-			m_btnStop.Visible     = true;
-			// The stop button takes the search button's place and size so start and stop appear as
-			// one toggling button.
-			m_btnStop.Location    = m_btnSearch.Location;
-			m_btnStop.Size        = m_btnSearch.Size;
-			m_btnSearch.Visible   = false;
-			Cursor = Cursors.WaitCursor;
+			OnWindowThread(delegate
+			{
+				m_btnStop.Visible     = true;
+				// The stop button takes the search button's place and size so start and stop
+				// appear as one toggling button.
+				m_btnStop.Location    = m_btnSearch.Location;
+				m_btnStop.Size        = m_btnSearch.Size;
+				m_btnSearch.Visible   = false;
+				Cursor = Cursors.WaitCursor;
 
-			if (m_config != null)
-				SaveConfig();
-			
-			m_timer.Start();
+				if (m_config != null)
+					SaveConfig();
+
+				m_timer.Start();
+			});
 			try
 			{
 				Scan();
@@ -164,12 +180,15 @@ namespace Shell.NET.Core.Forms
 			
 			// These steps run after either outcome, restoring the buttons, clearing the
 			// current-file label and resetting the scanning flag.
-			m_timer.Stop();
-			m_btnSearch.Visible = true;
-			m_btnStop.Visible  = false;
-			Scanning = false;
-			OnProcessingFile("");
-			Cursor = Cursors.Default;
+			OnWindowThread(delegate
+			{
+				m_timer.Stop();
+				m_btnSearch.Visible = true;
+				m_btnStop.Visible  = false;
+				Scanning = false;
+				OnProcessingFile("");
+				Cursor = Cursors.Default;
+			});
 		}
 
 		private void m_tabHeader_DoubleClick(object sender, System.EventArgs e)
