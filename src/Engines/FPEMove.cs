@@ -23,7 +23,7 @@ namespace Shell.NET.Core.Engines
 			{
 				// File.Move never overwrites, so a target that CanWrite let through goes first; a
 				// file moved onto itself is kept.
-				if (File.Exists(dst) && String.Compare(Path.GetFullPath(src), Path.GetFullPath(dst), true) != 0)
+				if (File.Exists(dst) && !String.Equals(Path.GetFullPath(src), Path.GetFullPath(dst), StringComparison.OrdinalIgnoreCase))
 					File.Delete(dst);
 				File.Move(src, dst);
 			}
