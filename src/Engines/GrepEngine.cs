@@ -124,7 +124,7 @@ namespace Shell.NET.Core.Engines
         }
         public int DoGrep(string[] files)
         {
-            return DoGrep((string)null, files);
+            return DoGrep(null, files);
         }
 
         /// <summary>

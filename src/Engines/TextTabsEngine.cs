@@ -40,7 +40,7 @@ namespace Shell.NET.Core.Engines
         }
         public void DoTextTabs(string baseDirectory, string[] files)
         {
-            DoTextTabs((TextWriter)null, baseDirectory, files);
+            DoTextTabs(null, baseDirectory, files);
         }
 
         public void DoTextTabs(TextWriter stdout, string baseDirectory, string filePattern)
@@ -55,7 +55,7 @@ namespace Shell.NET.Core.Engines
 
         public void DoTextTabs(TextWriter stdout, string[] files)
         {
-            DoTextTabs(stdout, (string)null, files);
+            DoTextTabs(stdout, null, files);
         }
         public void DoTextTabs(string[] files)
         {

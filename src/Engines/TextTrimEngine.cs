@@ -40,7 +40,7 @@ namespace Shell.NET.Core.Engines
         }
         public void DoTextTrim(string baseDirectory, string[] files)
         {
-            DoTextTrim((TextWriter)null, baseDirectory, files);
+            DoTextTrim(null, baseDirectory, files);
         }
 
         public void DoTextTrim(TextWriter stdout, string baseDirectory, string filePattern)
@@ -55,7 +55,7 @@ namespace Shell.NET.Core.Engines
 
         public void DoTextTrim(TextWriter stdout, string[] files)
         {
-            DoTextTrim(stdout, (string)null, files);
+            DoTextTrim(stdout, null, files);
         }
         public void DoTextTrim(string[] files)
         {
