@@ -141,7 +141,6 @@ namespace Shell.NET.Core.Engines
                     break;
 
                 ForwardProcessingFile(fname);
-                String relative_name = FileLib.RelativeName(dir1, fname);
                 // Example: with dir1 "a" and dir2 "b", file "a\x\f.txt" is compared with
                 // "b\x\f.txt".
                 String path = FileLib.ReplacePath(fname, dir1, dir2);
