@@ -78,7 +78,7 @@ namespace Shell.NET.Core.Engines
             // extract the basename
             string basename = Path.GetFileName(fname);
             string fileExt = Path.GetExtension(fname);
-            string nodir    = Path.GetDirectoryName(srcfname);
+            string reldir   = Path.GetDirectoryName(srcfname);
 
             // apply options
             string newname = null;
@@ -94,7 +94,7 @@ namespace Shell.NET.Core.Engines
                 newname = Path.Combine(OptDest, basename);
             }
             else
-                newname = Path.Combine(Path.Combine(OptDest, nodir), basename);
+                newname = Path.Combine(Path.Combine(OptDest, reldir), basename);
 
             if (check)
                 FileLib.CheckFileDir(newname);
